@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using Inner_Common.Models;
 using ObriRa.NozzlePage.Models;
 using ObriRa.Common;
 

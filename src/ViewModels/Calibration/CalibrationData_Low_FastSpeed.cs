@@ -1,7 +1,6 @@
 using ObriRa.Common;
 using ObriRa.NozzlePage.Models;
 using System.Collections.ObjectModel;
-using ObriRa.Common.Models;
 
 
 namespace ObriRa.NozzlePage.ViewModels.Calibration
