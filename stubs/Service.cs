@@ -42,7 +42,7 @@ namespace ObriRa.Service
         public List<string> WaveNames { get; }
         public string Voltage { get; set; }
         public string Temperature { get; set; }
-        public string WaveSelect { get; private set; }
+        public string WaveSelect { get; set; }
         public float YMotorRatio { get; private set; }
         /// <summary>
         /// One entry per print call: its name followed by its arguments.

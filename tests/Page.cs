@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Text;
@@ -73,6 +74,19 @@ namespace ObriRa.NozzlePage.Tests
             SprayCar.WaveControlVm = new WaveControlViewModel(SprayCar);
             container.ComposeParts(SprayCar.WaveControlVm);
             SprayCar.WaveControlVm.LoadConfigs();
+        }
+
+        /// <summary>
+        /// What CalibrationModel.LoadConfigs does before its block on the UI thread, which cannot
+        /// run here: the pass list, the stored settings (DataUpdate) and the tables of index 2.
+        /// </summary>
+        public CalibrationModel LoadCalibration()
+        {
+            var calibration = SprayCar.CalibrationModel;
+            calibration.FeedpassList = new ObservableCollection<string> { "齿轮比校正", "1", "2", "3", "4", "6", "8", "12" };
+            calibration.DataUpdate();
+            calibration.CurSelectedPrintDPIIndex = 2;
+            return calibration;
         }
 
         public void Dispose()

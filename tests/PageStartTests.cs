@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.IO;
+using ObriRa.Core;
 using Xunit;
 
 namespace ObriRa.NozzlePage.Tests
@@ -18,6 +21,21 @@ namespace ObriRa.NozzlePage.Tests
             Assert.Same(page.Status, page.SprayCar.Vol_TemMonitorVm.GlobalStatus);
             Assert.Same(page.Status, page.SprayCar.CalibrationModel.GlobalStatus);
             Assert.NotNull(page.SprayCar.CalibrationModel.LanguageService);
+        }
+
+        [Fact]
+        public void ProfileUpgradeRepublishesParameterThenProjectLoad()
+        {
+            using var page = new Page();
+            var published = new List<string>();
+            page.Events.GetEvent<ParamLoadedEvent>().Subscribe((ref bool bRet) => { published.Add("param"); return true; });
+
+            // The project load that follows runs SprayCarViewModel.LoadProject, whose block on the
+            // WPF UI thread cannot be compiled here.
+            var wpf = Assert.Throws<FileNotFoundException>(() => page.Delegate.RaiseUpgradeProfile());
+
+            Assert.Equal(new[] { "param" }, published);
+            Assert.Contains("PresentationFramework", wpf.Message);
         }
     }
 }

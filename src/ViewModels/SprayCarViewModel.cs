@@ -348,7 +348,7 @@ namespace ObriRa.NozzlePage.ViewModels
             {
                 WaveGroupIndexList.Add(tempValList[i]);
             }
-            BaseTypeTrySetProfile(WaveGroupIndexList, "WaveGroupIndexList");
+            BaseTypeTrySetProfile2(WaveGroupIndexList, "WaveGroupIndexList");
         }
         #endregion
         #region Command

@@ -162,6 +162,7 @@ namespace ObriRa.NozzlePage.ViewModels
         void Command_WaveLoadExecuted(object obj)
         {
             WaveDataUpdate();
+            sprayCar.SetWaveGroupIndexList();
         }
     }
 }

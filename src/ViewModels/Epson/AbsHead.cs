@@ -85,9 +85,7 @@ namespace ObriRa.NozzlePage.ViewModels.Epson
             {
                 if(SprayCarVm != null)
                 {
-                    // Indexed by the row only, unlike the voltage offset, which uses the flat head
-                    // index.
-                    return SprayCarVm.Vol_TemMonitorVm.TemperatureOffse[RowIndex];
+                    return SprayCarVm.Vol_TemMonitorVm.TemperatureOffse[RowIndex * SprayCarVm.ProjectInfo.Column + ColumnIndex];
                 }
                 return null;
             }
