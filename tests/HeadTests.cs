@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Inner_Common;
 using ObriRa.Core;
@@ -58,13 +59,16 @@ namespace ObriRa.NozzlePage.Tests
         {
             using var page = new Page();
             page.LoadProject();
+            var changed = new List<string>();
+            page.SprayCar.HeadList[1].PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
 
             page.Delegate.RaiseUpgradeChannelColor(new[] { 0, 4, 1, 2, 3, 3, 3, 3 });
 
             var channels = page.SprayCar.HeadList[0].NozzleChannelList;
             Assert.Equal(new[] { "OFF", "K", "C", "M" }, channels.Select(c => c.Color));
             Assert.Equal(new[] { "#FFFFFF", "#000000", "#00ffff", "#ff00ff" }, channels.Select(c => c.ColorRGB));
-            Assert.All(page.SprayCar.HeadList[1].NozzleChannelList, c => Assert.Equal("Y", c.Color));
+            Assert.All(page.SprayCar.HeadList[1].ChannelModelList, c => Assert.Equal("Y", c.Color));
+            Assert.Equal(new[] { "ChannelModelList" }, changed);
         }
 
         [Fact]

@@ -226,6 +226,7 @@ namespace ObriRa.NozzlePage.ViewModels
                     HeadVector = headVector;
                     container.ComposeParts(HeadVector);
                     WaveControlVm = new WaveControlViewModel(this);
+                    CallBack("WaveControlVm");
                     container.ComposeParts(WaveControlVm);
                     List<string> nozzletargetname = HeadList.Select(p => p.HeadLabel).ToList();
                     GlobalDelegate.NozzleInfoUpdata(nozzletargetname);
@@ -258,6 +259,7 @@ namespace ObriRa.NozzlePage.ViewModels
                     val.ColorRGB = GetRGBStrFromProfile(val.Color);
                     index++;
                 }
+                item.CallBack("ChannelModelList");
             }
         }
 
