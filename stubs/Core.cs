@@ -82,13 +82,14 @@ namespace ObriRa.Core
 
     public struct PRINT_INFO
     {
+        /// <summary>
+        /// The page passes an empty name; the host's print settings are filled in by GetPrintCalibration.
+        /// </summary>
         public PRINT_INFO(string fileName)
         {
-            FileName = fileName;
             PrintDirction = 0;
         }
 
-        public string FileName;
         public int PrintDirction;
     }
 

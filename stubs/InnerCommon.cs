@@ -113,20 +113,12 @@ namespace Inner_Common
         K,
     }
 
+    /// <summary>
+    /// One nozzle column (number, nozzle count, first nozzle, step); the page reads nothing back.
+    /// </summary>
     public class NozzleColumn
     {
-        public NozzleColumn(int index, int nozzleCount, int firstNozzle, int step)
-        {
-            Index = index;
-            NozzleCount = nozzleCount;
-            FirstNozzle = firstNozzle;
-            Step = step;
-        }
-
-        public int Index { get; }
-        public int NozzleCount { get; }
-        public int FirstNozzle { get; }
-        public int Step { get; }
+        public NozzleColumn(int index, int nozzleCount, int firstNozzle, int step) { }
     }
 
     public class NozzleChip

@@ -38,7 +38,7 @@ namespace ObriRa.NozzlePage.Tests
         public void EachHeadTypeSplitsItsChipsIntoTheProjectsColours(string type, int colours)
         {
             var (info, head) = Project(type, colours);
-            var abHead = (AbsHead)Activator.CreateInstance(typeof(AbsHead).Assembly.GetType(typeof(AbsHead).Namespace + "." + type), info, head);
+            var abHead = Page.CreateHead(info, head);
 
             Assert.Equal(head.Color.Take(colours), abHead.NozzleChannelList.Select(c => c.Color));
             Assert.Equal(8 / colours, abHead.NozzleChannelList[0].Chips.Sum(chip => chip.Columns.Length));

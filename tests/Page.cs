@@ -62,7 +62,7 @@ namespace ObriRa.NozzlePage.Tests
             }
             foreach (var item in info.HeadInfo)
             {
-                var head = (AbsHead)Activator.CreateInstance(typeof(AbsHead).Assembly.GetType(typeof(AbsHead).Namespace + "." + info.PrintHeadType), info, item);
+                var head = CreateHead(info, item);
                 head.SetSprayCarViewModel(SprayCar);
                 headVector[item.Row][item.Column] = head;
                 SprayCar.HeadList.Add(head);
@@ -74,6 +74,14 @@ namespace ObriRa.NozzlePage.Tests
             SprayCar.WaveControlVm = new WaveControlViewModel(SprayCar);
             container.ComposeParts(SprayCar.WaveControlVm);
             SprayCar.WaveControlVm.LoadConfigs();
+        }
+
+        /// <summary>
+        /// The head class named by PrintHeadType, built as AbsHead.CreateHead builds it.
+        /// </summary>
+        public static AbsHead CreateHead(PrintProjectInfo info, PrintHeadInfo item)
+        {
+            return (AbsHead)Activator.CreateInstance(typeof(AbsHead).Assembly.GetType(typeof(AbsHead).Namespace + "." + info.PrintHeadType), info, item);
         }
 
         /// <summary>
