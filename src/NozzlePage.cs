@@ -55,10 +55,9 @@ namespace ObriRa.NozzlePage
         {
 
             ListBox box = sender as ListBox;
-            // A selection past the last child, including SelectedIndex -1 when the selection is
-            // cleared (-1 + 1 = 0, which passes only when the panel is empty), must not index
+            // A cleared selection (SelectedIndex -1) or one past the last child must not index
             // sp_Container.
-            if (box.SelectedIndex + 1 > sp_Container.Children.Count)
+            if (box.SelectedIndex < 0 || box.SelectedIndex + 1 > sp_Container.Children.Count)
             {
                 return;
             }
@@ -106,8 +105,8 @@ namespace ObriRa.NozzlePage
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            // Subscribed on every Loaded, so reloading the page adds the handler again and a
-            // single event then runs it more than once.
+            // Removed first, so reloading the page keeps a single subscription.
+            GlobalDelegate.SwitchTemperatureViewHandle -= GlobalDelegate_SwitchTemperatureViewHandle;
             GlobalDelegate.SwitchTemperatureViewHandle += GlobalDelegate_SwitchTemperatureViewHandle;
         }
 

@@ -149,7 +149,7 @@ namespace ObriRa.NozzlePage.ViewModels
 
         /// <summary>
         /// Loads the saved offsets, fills empty grids with zeros, then starts the poll task once
-        /// and hooks application close.
+        /// and hooks application close once.
         /// </summary>
         public override bool LoadConfigs()
         {
@@ -169,15 +169,15 @@ namespace ObriRa.NozzlePage.ViewModels
                 }
             }
 
-            if (m_RealTemperture == null) { m_RealTemperture = new ObservableCollection<ObservableCollection<float>>(); }
-            if (m_RealTemperture.Count == 0)
+            if (m_TemperatureOffset == null) { m_TemperatureOffset = new ObservableCollection<ObservableCollection<float>>(); }
+            if (m_TemperatureOffset.Count == 0)
             {
                 for (int i = 0; i < SprayCarVm.ProjectInfo.PrintHeadNumber; i++)
                 {
-                    m_RealTemperture.Add(new ObservableCollection<float>());
+                    m_TemperatureOffset.Add(new ObservableCollection<float>());
                     for (int j = 0; j < SprayCarVm.ProjectInfo.TemperatureNumber; j++)
                     {
-                        m_RealTemperture[i].Add(0);
+                        m_TemperatureOffset[i].Add(0);
                     }
                 }
             }
@@ -188,6 +188,7 @@ namespace ObriRa.NozzlePage.ViewModels
                 BackUpdateThread = new Task(() => { UpdateFunc(); });
                 BackUpdateThread.Start();
             }
+            GlobalDelegate.ApplicationCloseEvent -= GlobalDelegate_ApplicationCloseEvent;
             GlobalDelegate.ApplicationCloseEvent += GlobalDelegate_ApplicationCloseEvent;
             return rst;
         }

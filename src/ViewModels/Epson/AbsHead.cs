@@ -207,7 +207,7 @@ namespace ObriRa.NozzlePage.ViewModels.Epson
 
                 // The chosen package is read as JSON and converted to the edit form before
                 // downloading.
-                var waveInfoTemp = JsonConvert.DeserializeObject<WaveInfoTemp>(new StreamReader(WavePath).ReadToEnd());
+                var waveInfoTemp = JsonConvert.DeserializeObject<WaveInfoTemp>(File.ReadAllText(WavePath));
                 WaveInfoEdit info = waveInfoTemp.ConvertToEdit();
                 VelroRiaWaitingBox.ShowDialog(() => { SDKService.DownloadPrintHeadWavePack_SDK(1, ref info, sbRst); }, this.LanguageService.WaveLoading);
                 // Only the exact reply "ok" counts as success; it then reloads waveform info and
