@@ -158,7 +158,6 @@ namespace ObriRa.Service
         public event Action<int[]> UpgradeChannelColorEvent;
         public event Action UpgradeProfileEvent;
 
-        public List<string> NozzleNames { get; private set; }
         public bool TempAlarm { get; private set; }
         public int ArmProfileUpdates { get; private set; }
 
@@ -174,7 +173,10 @@ namespace ObriRa.Service
         /// </summary>
         public void GetPrintCalibration(ref PRINT_INFO info) { }
 
-        public void NozzleInfoUpdata(List<string> nozzleNames) => NozzleNames = nozzleNames;
+        /// <summary>
+        /// The host lists the heads by these names; the stand-in has no list to fill.
+        /// </summary>
+        public void NozzleInfoUpdata(List<string> nozzleNames) { }
 
         public void SwitchTempAlarmFunc(bool isAlarm) => TempAlarm = isAlarm;
 
