@@ -133,11 +133,11 @@ namespace ObriRa.NozzlePage.ViewModels
         private void Command_ListViewLoadedExecuted(object obj)
         {
             // The parameter must be the ListView itself; any other object makes this cast throw.
-            var tt = (System.Windows.Controls.ListView)obj;
+            var listView = (System.Windows.Controls.ListView)obj;
             // Selecting the first row on load gives the page a current head as soon as it is
             // shown.
-            tt.SelectedIndex = 0;
-            tt.Items.Refresh();
+            listView.SelectedIndex = 0;
+            listView.Items.Refresh();
         }
 
         private void Command_NozzleMinPosCalibrationExecuted(object obj)

@@ -116,7 +116,7 @@ namespace ObriRa.NozzlePage.ViewModels
             container.ComposeParts(Vol_TemMonitorVm);
             container.ComposeParts(CalibrationModel);
             EventAggregator.GetEvent<ProjectLoadedEvent>().Subscribe(ProjectLoadedCallBack);
-            GlobalDelegate.RealDirectionValueUpdataEvent += GlobalDelegate_RRealDirectionValueUpdataEven;
+            GlobalDelegate.RealDirectionValueUpdataEvent += GlobalDelegate_RealDirectionValueUpdataEvent;
             GlobalDelegate.RealFeedPassValueUpdataEvent += GlobalDelegate_RealFeedPassValueUpdataEvent;
             GlobalDelegate.SpeedSwitchChange += CalibrationModel.GlobalDelegate_SpeedSwitchChange;
             GlobalDelegate.UpgradeProfileEvent += GlobalDelegate_UpgradeProfileEvent;
@@ -142,7 +142,7 @@ namespace ObriRa.NozzlePage.ViewModels
             }
         }
 
-        private void GlobalDelegate_RRealDirectionValueUpdataEven(int value)
+        private void GlobalDelegate_RealDirectionValueUpdataEvent(int value)
         {
             CalibrationModel.RealDirectionValueUpdata(value);
         }
@@ -303,8 +303,8 @@ namespace ObriRa.NozzlePage.ViewModels
             {
                 // Sends a nested JSON array with one inner array of ConfigValue per head, in
                 // HeadList order, for example [[40,40],[42,42]].
-                var tt = from head in _headList select from val in head.TemperatureList select val.ConfigValue;
-                string temperature = JsonConvert.SerializeObject(tt);
+                var temperatures = from head in _headList select from val in head.TemperatureList select val.ConfigValue;
+                string temperature = JsonConvert.SerializeObject(temperatures);
                 if(!SDKService.SetPrintHeadTemperature_SDK(temperature))
                 {
                     throw new Exception("temperature set failue!");
@@ -322,8 +322,8 @@ namespace ObriRa.NozzlePage.ViewModels
         {
             try
             {
-                var tt1 = from head in _headList select from val in head.VoltageList select val.ConfigValue;
-                string voltage = JsonConvert.SerializeObject(tt1);
+                var voltages = from head in _headList select from val in head.VoltageList select val.ConfigValue;
+                string voltage = JsonConvert.SerializeObject(voltages);
                 if (!SDKService.SetPrintHeadVoltage_SDK(voltage))
                 {
                     throw new Exception("Voltage set failue!");

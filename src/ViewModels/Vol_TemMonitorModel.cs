@@ -125,7 +125,7 @@ namespace ObriRa.NozzlePage.ViewModels
         /// shape as the voltage offsets.
         /// </summary>
         [ObriRa.Common.ConfigsKeyAttribute("m_TemperatureOffset")]
-        public ObservableCollection<ObservableCollection<float>> TemperatureOffse
+        public ObservableCollection<ObservableCollection<float>> TemperatureOffset
         {
             get { return m_TemperatureOffset; }
             set 
@@ -143,7 +143,7 @@ namespace ObriRa.NozzlePage.ViewModels
                         }
                     }
                 }
-                this.CallBack("TemperatureOffse");
+                this.CallBack("TemperatureOffset");
             }
         }
 

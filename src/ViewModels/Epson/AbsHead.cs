@@ -85,7 +85,7 @@ namespace ObriRa.NozzlePage.ViewModels.Epson
             {
                 if(SprayCarVm != null)
                 {
-                    return SprayCarVm.Vol_TemMonitorVm.TemperatureOffse[RowIndex * SprayCarVm.ProjectInfo.Column + ColumnIndex];
+                    return SprayCarVm.Vol_TemMonitorVm.TemperatureOffset[RowIndex * SprayCarVm.ProjectInfo.Column + ColumnIndex];
                 }
                 return null;
             }

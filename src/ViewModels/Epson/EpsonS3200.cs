@@ -27,14 +27,14 @@ namespace ObriRa.NozzlePage.ViewModels.Epson
                 _ChannelModelList.Clear();
                 // Voltage and temperature indices wrap with modulo, so two colors with one voltage
                 // setting both use VoltageList[0].
-                for (int k_i = 0; k_i < ProjectInfo.OneHeadColorNumber; k_i++)
+                for (int i = 0; i < ProjectInfo.OneHeadColorNumber; i++)
                 {
                     _ChannelModelList.Add(new ChannelModel()
                     {
-                        Color = NozzleChannelList[k_i].Color,
-                        ColorRGB = NozzleChannelList[k_i].ColorRGB,
-                        Voltage = VoltageList[k_i % ProjectInfo.VoltageNumber],
-                        Temperature = TemperatureList[k_i % ProjectInfo.TemperatureNumber],
+                        Color = NozzleChannelList[i].Color,
+                        ColorRGB = NozzleChannelList[i].ColorRGB,
+                        Voltage = VoltageList[i % ProjectInfo.VoltageNumber],
+                        Temperature = TemperatureList[i % ProjectInfo.TemperatureNumber],
                     });
                 }
                 return _ChannelModelList;
@@ -58,11 +58,11 @@ namespace ObriRa.NozzlePage.ViewModels.Epson
 
             };
             NozzleChips = new NozzleChip[4];
-            // k_j advances by two per chip: chip 0 takes columns 1-2, chip 1 takes 3-4, and so on
+            // j advances by two per chip: chip 0 takes columns 1-2, chip 1 takes 3-4, and so on
             // up to chip 3 with 7-8.
-            for (int k_i = 0, k_j = 0; k_i < NozzleChips.Length; k_i++, k_j += 2)
+            for (int i = 0, j = 0; i < NozzleChips.Length; i++, j += 2)
             {
-                NozzleChips[k_i] = new NozzleChip(new NozzleColumn[] { NozzleColumns[k_j], NozzleColumns[k_j + 1] });
+                NozzleChips[i] = new NozzleChip(new NozzleColumn[] { NozzleColumns[j], NozzleColumns[j + 1] });
             }
 
             if (projectInfo.OneHeadColorNumber == 1)

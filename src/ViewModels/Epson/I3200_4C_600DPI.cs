@@ -26,14 +26,14 @@ namespace ObriRa.NozzlePage.ViewModels.Epson
                 _ChannelModelList.Clear();
                 // With four colors and two voltage entries, colors 0 and 2 share VoltageList[0]
                 // and colors 1 and 3 share VoltageList[1].
-                for (int k_i = 0; k_i < ProjectInfo.OneHeadColorNumber; k_i++)
+                for (int i = 0; i < ProjectInfo.OneHeadColorNumber; i++)
                 {
                     _ChannelModelList.Add(new ChannelModel()
                     {
-                        Color = NozzleChannelList[k_i].Color,
-                        ColorRGB = NozzleChannelList[k_i].ColorRGB,
-                        Voltage = VoltageList[k_i % ProjectInfo.VoltageNumber],
-                        Temperature = TemperatureList[k_i % ProjectInfo.TemperatureNumber],
+                        Color = NozzleChannelList[i].Color,
+                        ColorRGB = NozzleChannelList[i].ColorRGB,
+                        Voltage = VoltageList[i % ProjectInfo.VoltageNumber],
+                        Temperature = TemperatureList[i % ProjectInfo.TemperatureNumber],
                     });
                 }
                 return _ChannelModelList;
@@ -55,9 +55,9 @@ namespace ObriRa.NozzlePage.ViewModels.Epson
             };
             NozzleChips = new NozzleChip[4];
             // Each chip pairs adjacent columns, so chip k holds columns 2k+1 and 2k+2.
-            for (int k_i = 0, k_j = 0; k_i < NozzleChips.Length; k_i++, k_j += 2)
+            for (int i = 0, j = 0; i < NozzleChips.Length; i++, j += 2)
             {
-                NozzleChips[k_i] = new NozzleChip(new NozzleColumn[] { NozzleColumns[k_j], NozzleColumns[k_j + 1] });
+                NozzleChips[i] = new NozzleChip(new NozzleColumn[] { NozzleColumns[j], NozzleColumns[j + 1] });
             }
 
             if (projectInfo.OneHeadColorNumber == 1)
