@@ -60,15 +60,15 @@ namespace ObriRa.NozzlePage.ViewModels
         {
             // The first four commands pass a null can-execute, so they stay enabled the same as
             // the commands created without one.
-            Command_VerticalCalibration_Right = new DelegateCommand(new System.Action<object>(Command_VerticalCalibration_RightExecuted), null);
-            Command_VerticalCalibration_Left = new DelegateCommand(new System.Action<object>(Command_VerticalCalibration_LeftExecuted), null);
-            Command_TwoWayCalibration = new DelegateCommand(new System.Action<object>(Command_TwoWayCalibrationExecuted), null);
-            Command_StepCalibration = new DelegateCommand(new System.Action<object>(Command_StepCalibrationExecuted), null);
-            Command_ItemsSelectedChange = new DelegateCommand(new Action<object>(Command_ItemsSelectedChangeExecuted));
-            Command_ListViewLoaded = new DelegateCommand(new Action<object>(Command_ListViewLoadedExecuted));
-            Command_NozzleMinPosCalibration = new DelegateCommand(new Action<object>(Command_NozzleMinPosCalibrationExecuted));
-            Command_NozzleHorPosCalibration = new DelegateCommand(new Action<object>(Command_NozzleHorPosCalibrationExecuted));
-            Command_NozzleVerCalibration = new DelegateCommand(new Action<object>(Command_NozzleVerCalibrationExecuted));
+            Command_VerticalCalibration_Right = new DelegateCommand(Command_VerticalCalibration_RightExecuted, null);
+            Command_VerticalCalibration_Left = new DelegateCommand(Command_VerticalCalibration_LeftExecuted, null);
+            Command_TwoWayCalibration = new DelegateCommand(Command_TwoWayCalibrationExecuted, null);
+            Command_StepCalibration = new DelegateCommand(Command_StepCalibrationExecuted, null);
+            Command_ItemsSelectedChange = new DelegateCommand(Command_ItemsSelectedChangeExecuted);
+            Command_ListViewLoaded = new DelegateCommand(Command_ListViewLoadedExecuted);
+            Command_NozzleMinPosCalibration = new DelegateCommand(Command_NozzleMinPosCalibrationExecuted);
+            Command_NozzleHorPosCalibration = new DelegateCommand(Command_NozzleHorPosCalibrationExecuted);
+            Command_NozzleVerCalibration = new DelegateCommand(Command_NozzleVerCalibrationExecuted);
         }
         private void Command_VerticalCalibration_RightExecuted(object obj)
         {

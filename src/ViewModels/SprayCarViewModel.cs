@@ -360,8 +360,8 @@ namespace ObriRa.NozzlePage.ViewModels
 
         public void CommandInit()
         {
-            Command_SetTemperature = new DelegateCommand(new System.Action<object>(Command_SetTemperatureExecuted));
-            Command_SetVoltage = new DelegateCommand(new System.Action<object>(Command_SetVoltageExecuted));
+            Command_SetTemperature = new DelegateCommand(Command_SetTemperatureExecuted);
+            Command_SetVoltage = new DelegateCommand(Command_SetVoltageExecuted);
         }
         private void Command_SetTemperatureExecuted(object obj)
         {
