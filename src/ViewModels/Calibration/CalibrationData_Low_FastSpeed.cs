@@ -156,11 +156,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 HeadLineOffsetLeaveDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    HeadLineOffsetLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    HeadLineOffsetLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             // The header row has an empty corner cell followed by 1-based column numbers, so with
@@ -185,11 +181,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 HeadLineOffsetReturnDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    HeadLineOffsetReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    HeadLineOffsetReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             for (int column = 0; column <= HeadColumn; column++)
@@ -210,11 +202,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 PrintHeadLocationXLeaveDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    PrintHeadLocationXLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    PrintHeadLocationXLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             // Head-location grids have a fixed three header cells: the corner, then coarse and
@@ -241,11 +229,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 PrintHeadLocationXReturnDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    PrintHeadLocationXReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    PrintHeadLocationXReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             for (int column = 0; column <= 2; column++)

@@ -153,11 +153,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 HeadLineOffsetLeaveDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    HeadLineOffsetLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    HeadLineOffsetLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             // Header row: an empty corner cell, then the numbers 1..HeadColumn.
@@ -181,11 +177,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 HeadLineOffsetReturnDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    HeadLineOffsetReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    HeadLineOffsetReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             for (int column = 0; column <= HeadColumn; column++)
@@ -206,11 +198,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 PrintHeadLocationXLeaveDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    PrintHeadLocationXLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    PrintHeadLocationXLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             // Location grids always have three header cells: the corner, coarse and fine. A
@@ -237,11 +225,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 PrintHeadLocationXReturnDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    PrintHeadLocationXReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    PrintHeadLocationXReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             for (int column = 0; column <= 2; column++)

@@ -152,11 +152,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 HeadLineOffsetLeaveDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    HeadLineOffsetLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    HeadLineOffsetLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             // Header row: an empty corner cell followed by the 1-based column numbers.
@@ -180,11 +176,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 HeadLineOffsetReturnDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    HeadLineOffsetReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    HeadLineOffsetReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             for (int column = 0; column <= HeadColumn; column++)
@@ -205,11 +197,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 PrintHeadLocationXLeaveDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    PrintHeadLocationXLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    PrintHeadLocationXLeaveDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             // A fixed three header cells: the corner, coarse and fine. A null localized label is
@@ -236,11 +224,7 @@ namespace ObriRa.NozzlePage.ViewModels.Calibration
                 PrintHeadLocationXReturnDPI_DataSource.Add(new ObservableCollection<CalibrationDataModel>());
                 if (row != 0)
                 {
-                    PrintHeadLocationXReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", new object[]
-                    {
-                        LanguageService.Nozzle,
-                        row
-                    })));
+                    PrintHeadLocationXReturnDPI_DataSource[row].Add(new CalibrationDataModel(DataType.Header, string.Format("{0}{1}", LanguageService.Nozzle, row)));
                 }
             }
             for (int column = 0; column <= 2; column++)
