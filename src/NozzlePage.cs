@@ -14,7 +14,7 @@ namespace ObriRa.NozzlePage
     /// <summary>
     /// NozzlePage.xaml 的交互逻辑
     /// </summary>
-    [Export(typeof(ObriRa.Core.IView))]
+    [Export(typeof(IView))]
     public partial class NozzlePage : UserControl,IView
     {
         /// <summary>
@@ -40,7 +40,7 @@ namespace ObriRa.NozzlePage
         public CompositionContainer container { get; set; }
         public NozzlePageViewModel viewModel { get; }
 
-        public ObriRa.Core.ViewType GetViewType()
+        public ViewType GetViewType()
         {
             return ViewType.Nozzle;
         }
@@ -64,7 +64,7 @@ namespace ObriRa.NozzlePage
 
             FrameworkElement element = sp_Container.Children[box.SelectedIndex] as FrameworkElement;
             double Offset = scrollView_Nozzle.VerticalOffset;
-            Point p = new System.Windows.Point();
+            Point p = new Point();
             p.X = 0;
             p.Y = Offset;
 
@@ -119,7 +119,7 @@ namespace ObriRa.NozzlePage
 
             FrameworkElement element = sp_Container.Children[sp_Container.Children.Count - 1] as FrameworkElement;
             double Offset = scrollView_Nozzle.VerticalOffset;
-            Point p = new System.Windows.Point();
+            Point p = new Point();
             p.X = 0;
             p.Y = Offset;
 

@@ -36,6 +36,6 @@ namespace ObriRa.NozzlePage.Models
             }
         }
 
-        public System.Action DataFresh { get; set; }
+        public Action DataFresh { get; set; }
     }
 }

@@ -15,7 +15,7 @@ namespace ObriRa.NozzlePage.ViewModels
     /// <summary>
     /// 电压温度监控
     /// </summary>
-    public class Vol_TemMonitorModel : Inner_Common.ConfigHelper
+    public class Vol_TemMonitorModel : ConfigHelper
     {
         /// <summary>
         /// Background poll task, created once in LoadConfigs and waited on when the application
@@ -40,8 +40,8 @@ namespace ObriRa.NozzlePage.ViewModels
 
         private ObservableCollection<ObservableCollection<float>> m_TemperatureOffset = new ObservableCollection<ObservableCollection<float>>();
 
-        [Import(typeof(ObriRa.NozzlePage.ViewModels.SprayCarViewModel))]
-        public ObriRa.NozzlePage.ViewModels.SprayCarViewModel SprayCarVm { get; set; }
+        [Import(typeof(SprayCarViewModel))]
+        public SprayCarViewModel SprayCarVm { get; set; }
         [Import(typeof(IGlobalStatus))]
         public IGlobalStatus GlobalStatus { get; set; }
         [Import(typeof(ISDK))]
@@ -72,7 +72,7 @@ namespace ObriRa.NozzlePage.ViewModels
         /// Persisted under this key; a null value from the config is replaced by a zero grid sized
         /// PrintHeadNumber by TemperatureNumber.
         /// </summary>
-        [ObriRa.Common.ConfigsKeyAttribute("m_VoltageOffset")]
+        [ConfigsKey("m_VoltageOffset")]
         public ObservableCollection<ObservableCollection<float>> VoltageOffset
         {
             get { return m_VoltageOffset; }
@@ -124,7 +124,7 @@ namespace ObriRa.NozzlePage.ViewModels
         /// Persisted offsets, one inner list per head; null is replaced by a zero grid of the same
         /// shape as the voltage offsets.
         /// </summary>
-        [ObriRa.Common.ConfigsKeyAttribute("m_TemperatureOffset")]
+        [ConfigsKey("m_TemperatureOffset")]
         public ObservableCollection<ObservableCollection<float>> TemperatureOffset
         {
             get { return m_TemperatureOffset; }

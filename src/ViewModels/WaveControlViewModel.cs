@@ -41,7 +41,7 @@ namespace ObriRa.NozzlePage.ViewModels
                             {
                                 // Every waveform slot on one head gets that head's name, indexed
                                 // row-major as row * Column + column.
-                                var waveInfo = new Inner_Common.WaveInfo(WaveParamInfo.Head[i * sprayCar.ProjectInfo.Column + j].WaveName);
+                                var waveInfo = new WaveInfo(WaveParamInfo.Head[i * sprayCar.ProjectInfo.Column + j].WaveName);
                                 sprayCar.HeadVector[i][j].WaveNumbers.Add(waveInfo);
                             }
                         }

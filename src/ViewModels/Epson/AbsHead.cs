@@ -19,7 +19,7 @@ namespace ObriRa.NozzlePage.ViewModels.Epson
     /// Base for head models; holds per-head voltage and temperature readings and the waveform
     /// selection, indexed row-major by row * Column + column.
     /// </summary>
-    public abstract class AbsHead : Inner_Common.ConfigHelper
+    public abstract class AbsHead : ConfigHelper
     {
         public int _netNumber;
         private int _waveformNumber;
@@ -29,12 +29,12 @@ namespace ObriRa.NozzlePage.ViewModels.Epson
         protected abstract NozzleColumn[] NozzleColumns { get; }
         protected abstract NozzleChip[] NozzleChips { get; }
         public abstract NozzleChannel[] NozzleChannelList { get; }
-        protected System.Collections.ObjectModel.ObservableCollection<ChannelModel> _ChannelModelList = new System.Collections.ObjectModel.ObservableCollection<ChannelModel>();
-        public abstract System.Collections.ObjectModel.ObservableCollection<ChannelModel> ChannelModelList { get; }
-        public ObservableCollection<Inner_Common.WaveInfo> WaveNumbers { get; set; } = new ObservableCollection<Inner_Common.WaveInfo>();
+        protected ObservableCollection<ChannelModel> _ChannelModelList = new ObservableCollection<ChannelModel>();
+        public abstract ObservableCollection<ChannelModel> ChannelModelList { get; }
+        public ObservableCollection<WaveInfo> WaveNumbers { get; set; } = new ObservableCollection<WaveInfo>();
 
-        [Import(typeof(ObriRa.Core.ISDK))]
-        public ObriRa.Core.ISDK SDKService { get; set; }
+        [Import(typeof(ISDK))]
+        public ISDK SDKService { get; set; }
         private bool _IsSelected = true;
         public SprayCarViewModel SprayCarVm { get; set; }
         public DelegateCommand Command_SelectedWavePath { get; private set; }
@@ -51,22 +51,22 @@ namespace ObriRa.NozzlePage.ViewModels.Epson
                 WaveformNumberDic[i] = string.Format("{0}号波形", i + 1);
             }
 
-            VoltageList = new ObriRa.NozzlePage.Models.PairData[projectInfo.VoltageNumber];
+            VoltageList = new PairData[projectInfo.VoltageNumber];
             for (int i = 0; i < projectInfo.VoltageNumber; i++)
             {
-                VoltageList[i] = new ObriRa.NozzlePage.Models.PairData("V");
+                VoltageList[i] = new PairData("V");
             }
-            TemperatureList = new ObriRa.NozzlePage.Models.PairData[projectInfo.TemperatureNumber];
+            TemperatureList = new PairData[projectInfo.TemperatureNumber];
             for (int i = 0; i < projectInfo.TemperatureNumber; i++)
             {
-                TemperatureList[i] = new ObriRa.NozzlePage.Models.PairData("℃");
+                TemperatureList[i] = new PairData("℃");
             }
 
             Command_SelectedWavePath = new DelegateCommand(Command_SelectedWavePathExecuted, null);
         }
         protected PrintProjectInfo ProjectInfo { get; private set; }
-        public ObriRa.NozzlePage.Models.PairData[] VoltageList { get; set; }
-        public ObriRa.NozzlePage.Models.PairData[] TemperatureList { get; set; }
+        public PairData[] VoltageList { get; set; }
+        public PairData[] TemperatureList { get; set; }
 
         public int RowIndex { get; private set; }
         public int ColumnIndex { get; private set; }
